@@ -485,7 +485,7 @@ public class GameManager : MonoBehaviour
                                 b.setKey(KeyCode.Space);
                             }
                             if(text[0] == "4.5") {
-                                b.setKey(KeyCode.Return);
+                                b.setKey(KeyCode.KeypadEnter);
                             }
                             if(text[0] == "4.6") {
                                 b.setKey(KeyCode.Escape);
