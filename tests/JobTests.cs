@@ -183,7 +183,7 @@ public class JobTests : Play
         Transform rig = Find("Camera Parent").transform;
         Run("hold E 1");
         Assert.True(GameManager.Instance.isEditing);
-        Assert.False(Find("Nuages").activeSelf);
+        Assert.False(Find("Nuages").activeInHierarchy);
         Run("hold UpArrow 10", "hold LeftArrow 10");
         Assert.Equal(new Vector3(0, 1, 0), Character.position);
         Assert.Equal(350, rig.rotation.eulerAngles.y, 3);
@@ -197,7 +197,7 @@ public class JobTests : Play
         Assert.NotNull(Find("Personnage"));
         Run("hold E 1");
         Assert.False(GameManager.Instance.isEditing);
-        Assert.True(Find("Nuages").activeSelf);
+        Assert.True(Find("Nuages").activeInHierarchy);
     }
 
     [Fact]

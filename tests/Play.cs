@@ -73,7 +73,7 @@ public abstract class Play
 
     protected static bool Editing
     {
-        get { return Find("Editeur de code").activeSelf; }
+        get { return Find("Editeur de code").activeInHierarchy; }
     }
 
     /// <summary>

@@ -124,7 +124,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, LeftArrow, RightArrow, UpArrow, DownArrow, Space, KeypadEnter, Escape, A, E
+        LeftArrow, RightArrow, UpArrow, DownArrow, Space, KeypadEnter, Escape, A, E
     }
 
     /// <summary>
