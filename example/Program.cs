@@ -39,7 +39,7 @@ public static class Host
         {
             case "hold":
                 KeyCode key;
-                if (words.Length != 3 || !Enum.TryParse(words[1], out key) || numbers[2] < 0)
+                if (words.Length != 3 || !Enum.TryParse(words[1], out key) || !(numbers[2] >= 0))
                 {
                     return "usage: hold KEY N, KEY one of " + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + "\n";
                 }
