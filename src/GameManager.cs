@@ -41,9 +41,6 @@ public class GameManager : MonoBehaviour
 
     void Awake() 
     {
-        // The surviving instance persists across scene loads, so trophiesCollected and effets keep
-        // their values from one scene to the next.
-        DontDestroyOnLoad(gameObject);
         if (instance != null && instance != this) {
             Destroy(gameObject);
         } else {

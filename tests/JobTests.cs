@@ -22,6 +22,26 @@ public class JobTests : Play
     }
 
     [Fact]
+    public void EachSceneWorksAgainFromTheMenuAfterTheTutorial()
+    {
+        Start("MainMenu");
+        Click("Tutorial");
+        Run("wait 2", "hold UpArrow 65");
+        Assert.Equal("MainMenu", Engine.sceneName);
+        Click("Tutorial");
+        Run("wait 20");
+        Assert.StartsWith("Bienvenue", Find("Tuto").GetComponent<Text>().text);
+        Run("hold UpArrow 65");
+        Assert.Equal("MainMenu", Engine.sceneName);
+        Click("Editor");
+        Run("wait 2", "hold E 1");
+        Assert.True(GameManager.Instance.isEditing);
+        Run("hold E 1", "mouse 0 0 1");
+        Assert.True(Editing);
+        Assert.StartsWith("[debut] [si] [bouton enfoncé] [flèche haut]", Code);
+    }
+
+    [Fact]
     public void CharacterMovesUpWhileTheUpArrowIsHeld()
     {
         Start("Tutoriel");

@@ -41,7 +41,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Every object of the last run goes, kept ones too, and the scene is built anew.
+        /// Every object of the last run goes, and the scene is built anew.
         /// </summary>
         public static void StartAfresh(string scene)
         {
@@ -102,10 +102,7 @@ namespace UnityEngine
             {
                 foreach (GameObject o in objects.ToArray())
                 {
-                    if (!Root(o).kept)
-                    {
-                        Remove(o);
-                    }
+                    Remove(o);
                 }
                 string scene = sceneToLoad;
                 sceneToLoad = null;
@@ -192,11 +189,6 @@ namespace UnityEngine
             {
                 Console.WriteLine(e.InnerException);
             }
-        }
-
-        private static GameObject Root(GameObject o)
-        {
-            return o.transform.parent == null ? o : Root(o.transform.parent.gameObject);
         }
 
         private static void Remove(GameObject o)

@@ -72,11 +72,6 @@ namespace UnityEngine
         {
             Engine.toDestroy.Add(obj);
         }
-
-        public static void DontDestroyOnLoad(GameObject obj)
-        {
-            obj.kept = true;
-        }
     }
 
     public class GameObject : Object
@@ -84,7 +79,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public readonly Transform transform;
         internal readonly List<Component> components = new List<Component>();
-        internal bool kept;
         internal bool destroyed;
         private bool active = true;
 

@@ -50,7 +50,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         /// <summary>
-        /// At the end of the frame every object not kept goes, and the scene of that name is built.
+        /// At the end of the frame every object of the scene goes, and the scene of that name is built.
         /// </summary>
         public static void LoadScene(string sceneName)
         {
