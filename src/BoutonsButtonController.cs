@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Parent menu button that shows or hides its seven key buttons and locks itself while they are
+/// Parent menu button that shows or hides its seven key buttons, clickable only while they are
 /// shown.
 /// </summary>
 public class BoutonsButtonController : MonoBehaviour {
@@ -40,7 +40,7 @@ public class BoutonsButtonController : MonoBehaviour {
 
     public void setActive(bool active)
     {
-        // The parent becomes clickable exactly when its children are hidden, and the reverse.
+        // The parent is clickable exactly while its children are shown, and locked while hidden.
         this_button.interactable = active;
         btn_haut.gameObject.SetActive(active);
         btn_gauche.gameObject.SetActive(active);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Parent menu button for the four direction buttons, locked while they are shown.
+/// Parent menu button for the four direction buttons, clickable while they are shown.
 /// </summary>
 public class DirectionsButtonController : MonoBehaviour {
     private Button this_button;
@@ -33,7 +33,7 @@ public class DirectionsButtonController : MonoBehaviour {
 
     public void setActive(bool active)
     {
-        // The parent becomes clickable exactly when its children are hidden.
+        // The parent is clickable exactly while its children are shown.
         this_button.interactable = active;
         btn_haut.gameObject.SetActive(active);
         btn_gauche.gameObject.SetActive(active);

@@ -80,6 +80,10 @@ public class If : Instruction
 				res += "\n[sinon]\n" + instruction_false.toCode();
 			}
 		}
+		if (this.instruction_then == null)
+		{
+			return res + "\n\n[puis]\n\n";
+		}
 		return res + "\n\n[puis]\n\n" + this.instruction_then.toCode();
 	}
 }

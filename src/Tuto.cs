@@ -42,6 +42,7 @@ public class Tuto : MonoBehaviour {
 	{
 		int count = 0;
 		string str = "";
+		this.displayed.text = str;
 		// Reveals one character every letters seconds. At 0.04 that is 25 characters per second,
 		// so a 250-character text takes 10 s.
 		while (count < strComplete.Length) {
