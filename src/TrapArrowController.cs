@@ -67,7 +67,7 @@ public class TrapArrowController : GeneralComponent
         // every 50 steps, and the first arrow comes only after the initial 1 s.
         if (this.actualCooldown == 0)
         {
-            GameObject arrowInstance = Instantiate(this.arrowPrefab, this.transform.position, Quaternion.identity) as GameObject;
+            GameObject arrowInstance = Instantiate(this.arrowPrefab, this.transform.position, Quaternion.identity);
             // The arrow prefab must carry an ArrowController, or this throws.
             arrowInstance.GetComponent<ArrowController>().direction = direction;
             this.actualCooldown = this.cooldown;
