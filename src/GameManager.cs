@@ -776,9 +776,6 @@ public class GameManager : MonoBehaviour
         return stringText;
     }
 
-    private static Dictionary<string, int> q;
-    private static Dictionary<string, int> t;
-
     /// <summary>
     /// Order matters here, unlike with the bracketed labels. "11.1" is a prefix of "11.10" and also
     /// contains "1.1", so longer and two-digit codes must be replaced before their prefixes and
